@@ -24,7 +24,7 @@ namespace DataAccessLibrary.DataAccess
             // IF NOT EXISTS makes every statement safe to repeat on each start, but never alters
             // an existing table.
             string SpelerTableCommand = "CREATE TABLE IF NOT EXISTS Speler (Id INTEGER PRIMARY KEY, Voornaam NVARCHAR, Achternaam NVARCHAR, Handicap REAL, Telefoon NVARCHAR NULL, Email NVARCHAR NULL, ClubId INTEGER, TeamId INTEGER, PuntenVoor INTEGER, PuntenTegen INTEGER)";
-            string CoachTableCommand = "CREATE TABLE IF NOT EXISTS Coach (Id INTEGER PRIMARY KEY, Voornaam  NVARCHAR, Achternaam NVARCHAR, Telefoon NVARCHAR)";
+            string CoachTableCommand = "CREATE TABLE IF NOT EXISTS Coach (Id INTEGER PRIMARY KEY, Naam NVARCHAR, Telefoon NVARCHAR)";
             string GolfclubTableCommand = "CREATE TABLE IF NOT EXISTS Golfclub (Id INTEGER PRIMARY KEY, Naam NVARCHAR)";
             string KlasseTableCommand = "CREATE TABLE IF NOT EXISTS Klasse(Klasse_Id INTEGER PRIMARY KEY, Klasse_Naam  NVARCHAR, Klasse_Omschrijving NVARCHAR)";
             string WedstrijdTableCommand = "CREATE TABLE IF NOT EXISTS Wedstrijd (Id INTEGER PRIMARY KEY, Datum NVARCHAR CURRENT_DATE, AwaySpeler INTEGER, HomePunten INTEGER, AwayPunten INTEGER)";

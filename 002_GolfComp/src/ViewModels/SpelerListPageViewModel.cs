@@ -49,9 +49,10 @@ namespace GolfComp.ViewModels
         public void GetSpelersLijst()
         {
             string query = "select * from Speler ";
-            var spel = SqliteDataAccess.LoadData<SpelerViewModel>(query, new Dictionary<string, object>());
-            // Items are added one by one to the same collection, so bound views see each addition.
-            spel.ForEach(x => this.spelers.Add(x));
+            var spel = SqliteDataAccess.LoadData<SpelerModel>(query, new Dictionary<string, object>());
+            // Each row is wrapped and added one by one to the same collection, so bound views see
+            // each addition.
+            spel.ForEach(x => this.spelers.Add(new SpelerViewModel(x)));
         }
 
         public void GetGolfclubs()

@@ -71,7 +71,7 @@ namespace GolfComp.Views
         {
             // The inner join leaves out any player whose ClubId has no matching Golfclub row. Naam
             // is the club's name, taken from Golfclub.
-            string sql = "SELECT Speler.Id, Voornaam, Achternaam, Handicap, ClubId, Naam, Telefoon, Email from Speler " +
+            string sql = "SELECT Speler.Id, Voornaam, Achternaam, Handicap, ClubId, Naam, Telefoon, Email, TeamId, PuntenVoor, PuntenTegen from Speler " +
                 "INNER JOIN Golfclub ON Golfclub.Id = Speler.ClubId " +
                 "ORDER BY Achternaam; ";
 

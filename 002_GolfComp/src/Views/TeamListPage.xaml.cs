@@ -68,7 +68,7 @@ namespace GolfComp.Views
 
             // The INNER JOIN drops any team whose KlasseId has no matching Klasse row, so such
             // teams never appear in the grid.
-            string loaddata3 = "SELECT Team.Id, KlasseId, Speler1Id, Speler2Id, Speler3Id, Speler4Id, Speler5Id, Speler6Id, Team.Naam, Klasse_Id, Klasse_Naam, Klasse_Omschrijving from Team INNER JOIN Klasse ON Klasse.Klasse_Id = Team.KlasseId;";
+            string loaddata3 = "SELECT Team.Id, KlasseId, Speler1Id, Speler2Id, Speler3Id, Speler4Id, Speler5Id, Speler6Id, Team.Naam, CoachId, ClubId, PuntenVoor, PuntenTegen, Klasse_Id, Klasse_Naam, Klasse_Omschrijving from Team INNER JOIN Klasse ON Klasse.Klasse_Id = Team.KlasseId;";
             List<TeamModel> teamRecords = SqliteDataAccess.LoadData<TeamModel>(loaddata3, new Dictionary<string, object> { });
             teamRecords.ForEach(x => team.Add(x));
 
