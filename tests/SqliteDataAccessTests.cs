@@ -47,6 +47,10 @@ namespace DataAccessLibrary.Tests
             SqliteDataAccess.InitializeDatabase();
 
             Assert.Equal("Kennemer", Assert.Single(SqliteDataAccess.LoadData<GolfclubModel>("select * from Golfclub", P())).Naam);
+
+            SqliteDataAccess.SaveData("insert into Wedstrijd (HomeSpeler, AwaySpeler) values (@HomeSpeler, @AwaySpeler)", P(("@HomeSpeler", 3), ("@AwaySpeler", 4)));
+            var wedstrijd = Assert.Single(SqliteDataAccess.LoadData<WedstrijdModel>("select * from Wedstrijd", P()));
+            Assert.Equal((3, 4), (wedstrijd.HomeSpeler, wedstrijd.AwaySpeler));
         }
 
         [Fact]

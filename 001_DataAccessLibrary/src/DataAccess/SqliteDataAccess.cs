@@ -27,7 +27,7 @@ namespace DataAccessLibrary.DataAccess
             string CoachTableCommand = "CREATE TABLE IF NOT EXISTS Coach (Id INTEGER PRIMARY KEY, Naam NVARCHAR, Telefoon NVARCHAR)";
             string GolfclubTableCommand = "CREATE TABLE IF NOT EXISTS Golfclub (Id INTEGER PRIMARY KEY, Naam NVARCHAR)";
             string KlasseTableCommand = "CREATE TABLE IF NOT EXISTS Klasse(Klasse_Id INTEGER PRIMARY KEY, Klasse_Naam  NVARCHAR, Klasse_Omschrijving NVARCHAR)";
-            string WedstrijdTableCommand = "CREATE TABLE IF NOT EXISTS Wedstrijd (Id INTEGER PRIMARY KEY, Datum NVARCHAR CURRENT_DATE, AwaySpeler INTEGER, HomePunten INTEGER, AwayPunten INTEGER)";
+            string WedstrijdTableCommand = "CREATE TABLE IF NOT EXISTS Wedstrijd (Id INTEGER PRIMARY KEY, Datum NVARCHAR CURRENT_DATE, HomeSpeler INTEGER, AwaySpeler INTEGER, HomePunten INTEGER, AwayPunten INTEGER)";
             string TeamTableCommand = "CREATE TABLE IF NOT EXISTS Team (Id INTEGER PRIMARY KEY, KlasseId INTEGER, Speler1Id INTEGER, Speler2Id INTEGER, Speler3Id INTEGER, Speler4Id INTEGER, Speler5Id INTEGER, Speler6Id INTEGER, Naam NVARCHAR, CoachId INTEGER, ClubId INTEGER, PuntenVoor INTEGER, PuntenTegen INTEGER)";
 
             // Same path and connection string as the query methods, so all share one file.
