@@ -15,9 +15,9 @@ namespace GolfComp
             this.InitializeComponent();
         }
 
-        protected override void OnLaunched(LaunchActivatedEventArgs e)
+        protected override async void OnLaunched(LaunchActivatedEventArgs e)
         {
-            SqliteDataAccess.InitializeDatabase();
+            await SqliteDataAccess.InitializeDatabase();
 
             if (!(Window.Current.Content is Frame rootFrame))
             {

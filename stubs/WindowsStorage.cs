@@ -33,13 +33,16 @@ namespace Windows.Storage
 
         /// <summary>
         /// Creates the file when it is missing and leaves an existing one as it is (OpenIfExists).
+        /// Like the real API it does so on another thread and completes after the call returns.
         /// </summary>
         public Task CreateFileAsync(string desiredName, CreationCollisionOption options)
         {
-            using (new FileStream(System.IO.Path.Combine(Path, desiredName), FileMode.OpenOrCreate))
+            return Task.Run(() =>
             {
-            }
-            return Task.CompletedTask;
+                using (new FileStream(System.IO.Path.Combine(Path, desiredName), FileMode.OpenOrCreate))
+                {
+                }
+            });
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using DataAccessLibrary.DataAccess;
 using DataAccessLibrary.Models;
 using Microsoft.Data.Sqlite;
@@ -24,7 +25,7 @@ namespace DataAccessLibrary.Tests
         public SqliteDataAccessTests()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-            SqliteDataAccess.InitializeDatabase();
+            SqliteDataAccess.InitializeDatabase().GetAwaiter().GetResult();
         }
 
         public void Dispose()
@@ -38,13 +39,13 @@ namespace DataAccessLibrary.Tests
             values.ToDictionary(v => v.Name, v => v.Value);
 
         [Fact]
-        public void Start_creates_the_six_tables_and_a_second_start_keeps_the_rows()
+        public async Task Start_creates_the_six_tables_and_a_second_start_keeps_the_rows()
         {
             var tables = SqliteDataAccess.LoadData<string>("select name from sqlite_master where type = 'table' order by name", P());
             Assert.Equal(new[] { "Coach", "Golfclub", "Klasse", "Speler", "Team", "Wedstrijd" }, tables);
 
             SqliteDataAccess.SaveData("insert into Golfclub (Naam) values (@Naam)", P(("@Naam", "Kennemer")));
-            SqliteDataAccess.InitializeDatabase();
+            await SqliteDataAccess.InitializeDatabase();
 
             Assert.Equal("Kennemer", Assert.Single(SqliteDataAccess.LoadData<GolfclubModel>("select * from Golfclub", P())).Naam);
 

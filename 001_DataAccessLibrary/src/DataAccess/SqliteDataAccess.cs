@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Windows.Storage;
 using Dapper;
 using Microsoft.Data.Sqlite;
@@ -12,9 +13,9 @@ namespace DataAccessLibrary.DataAccess
     public static class SqliteDataAccess
     {
         /// <summary>
-        /// Async void: callers cannot await it, so tables may not exist yet when it returns.
+        /// The tables exist once the returned task has completed, so callers await it before any query.
         /// </summary>
-        public static async void InitializeDatabase()
+        public static async Task InitializeDatabase()
         {
             // Ensures the database file exists; OpenIfExists leaves an existing file untouched.
             await ApplicationData.Current.LocalFolder.CreateFileAsync("Golf.db",
