@@ -113,7 +113,7 @@ namespace DataAccessLibrary.Tests
                 SqliteDataAccess.SaveData("insert into Speler (Voornaam, Achternaam, Handicap, Telefoon, Email, ClubId, TeamId, PuntenVoor, PuntenTegen) " +
                     "values (@Voornaam, @Achternaam, @Handicap, @Telefoon, @Email, @ClubId, @TeamId, @PuntenVoor, @PuntenTegen)",
                     P(("@Voornaam", "Kees"), ("@Achternaam", achternaam), ("@Handicap", 12.5), ("@Telefoon", "0612345678"),
-                      ("@Email", "kees@example.nl"), ("@ClubId", clubId), ("@TeamId", 1), ("@PuntenVoor", 0), ("@PuntenTegen", 0)));
+                      ("@Email", "kees@example.nl"), ("@ClubId", clubId), ("@TeamId", 1), ("@PuntenVoor", 5), ("@PuntenTegen", 2)));
             }
 
             var spelers = SqliteDataAccess.LoadData<SpelerModel>(list, P());
@@ -131,7 +131,8 @@ namespace DataAccessLibrary.Tests
 
             var stored = Assert.Single(SqliteDataAccess.LoadData<SpelerModel>(list, P()));
             Assert.Equal(("Bakker", 10.2), (stored.Achternaam, stored.Handicap));
-            Assert.Equal(1, SqliteDataAccess.LoadData<SpelerModel>("select * from Speler where Id = @Id", P(("@Id", stored.Id)))[0].TeamId);
+            var row = SqliteDataAccess.LoadData<SpelerModel>("select * from Speler where Id = @Id", P(("@Id", stored.Id)))[0];
+            Assert.Equal((1, 5, 2), (row.TeamId, row.PuntenVoor, row.PuntenTegen));
         }
 
         [Fact]
@@ -146,7 +147,7 @@ namespace DataAccessLibrary.Tests
             {
                 SqliteDataAccess.SaveData("insert into Team (KlasseId, Speler1Id, Speler2Id, Speler3Id, Speler4Id, Speler5Id, Speler6Id, Naam, CoachId, ClubId, PuntenVoor, PuntenTegen ) values (@KlasseId, @Speler1Id, @Speler2Id, @Speler3Id, @Speler4Id, @Speler5Id, @Speler6Id, @Naam, @CoachId, @ClubId, @PuntenVoor, @PuntenTegen)",
                     P(("@KlasseId", klasseId), ("@Speler1Id", 0), ("@Speler2Id", 0), ("@Speler3Id", 0), ("@Speler4Id", 0), ("@Speler5Id", 0), ("@Speler6Id", 0),
-                      ("@Naam", naam), ("@CoachId", 0), ("@ClubId", 1), ("@PuntenVoor", 0), ("@PuntenTegen", 0)));
+                      ("@Naam", naam), ("@CoachId", 2), ("@ClubId", 1), ("@PuntenVoor", 5), ("@PuntenTegen", 3)));
             }
 
             var selected = Assert.Single(SqliteDataAccess.LoadData<TeamModel>(list, P()));
@@ -162,7 +163,7 @@ namespace DataAccessLibrary.Tests
                   ("@PuntenVoor", selected.PuntenVoor), ("@PuntenTegen", selected.PuntenTegen)));
 
             var stored = SqliteDataAccess.LoadData<TeamModel>("select * from Team where Id = @Id", P(("@Id", selected.Id)))[0];
-            Assert.Equal((klassen[1].Klasse_Id, 7, 1), (stored.KlasseId, stored.Speler1Id, stored.ClubId));
+            Assert.Equal((klassen[1].Klasse_Id, 7, 2, 1, 5, 3), (stored.KlasseId, stored.Speler1Id, stored.CoachId, stored.ClubId, stored.PuntenVoor, stored.PuntenTegen));
             Assert.Equal("B Dames", Assert.Single(SqliteDataAccess.LoadData<TeamModel>(list, P())).Competitie);
 
             SqliteDataAccess.DeleteData("delete from Team where Id = @Id", P(("@Id", selected.Id)));
