@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -86,9 +87,9 @@ namespace GolfComp.Views
                 // every coach would appear twice.
                 IntializeCoachList();
             }
-            catch
+            catch (Exception ex)
             {
-                var md = new MessageDialog("Fout: Selecteer een record");
+                var md = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 _ = md.ShowAsync();
             }
         }
@@ -120,9 +121,9 @@ namespace GolfComp.Views
                 var md = new MessageDialog("Succes: wijzigingen weggeschreven");
                 _ = md.ShowAsync();
             }
-            catch
+            catch (Exception ex)
             {
-                var md = new MessageDialog("Fout: Selecteer een record");
+                var md = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 _ = md.ShowAsync();
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -103,9 +104,9 @@ namespace GolfComp.Views
                 var dialog = new MessageDialog("Succes: wijzigingen weggeschreven");
                 dialog.ShowAsync();
             }
-            catch 
+            catch (Exception ex)
             {
-                var dialog = new MessageDialog("Fout: Selecteer een record");
+                var dialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 dialog.ShowAsync();
             }
         }

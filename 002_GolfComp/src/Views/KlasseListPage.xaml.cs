@@ -89,11 +89,10 @@ namespace GolfComp.Views
 
             }
             //if something went wrong, throw nessage dialog
-            catch
+            catch (Exception ex)
             {
-                // Any exception ends up here, including a database failure, and it shows the same
-                // message.
-                MessageDialog dialog = new MessageDialog("Fout: Selecteer een record");
+                // Any exception ends up here; a database failure shows its own message.
+                MessageDialog dialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 // ShowAsync is not awaited, so the handler returns while the dialog is still open.
                 dialog.ShowAsync();
             }
@@ -132,9 +131,9 @@ namespace GolfComp.Views
 
             }
             //if something went wrong, throw nessage dialog
-            catch
+            catch (Exception ex)
             {
-                MessageDialog dialog = new MessageDialog("Fout: Selecteer een record");
+                MessageDialog dialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 dialog.ShowAsync();
             }
 

@@ -1,5 +1,6 @@
 using DataAccessLibrary.DataAccess;
 using DataAccessLibrary.Models;
+using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -88,8 +89,7 @@ namespace GolfComp.Views
             try
             {
                 // With nothing selected, SelectedItem is null and this throws. The catch then
-                // shows the "select a record" dialog, and it does the same for any other
-                // exception.
+                // shows the "select a record" dialog; any other exception shows its own message.
                 var p = new Dictionary<string, object>
     {
         {"@Id", SelectedItem.Id}
@@ -100,9 +100,9 @@ namespace GolfComp.Views
                 speler.Clear();
                 GetData();
             }
-            catch
+            catch (Exception ex)
             {
-                MessageDialog showDialog = new MessageDialog("Fout: Selecteer een record");
+                MessageDialog showDialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 showDialog.ShowAsync();
             }
         }
@@ -146,9 +146,9 @@ namespace GolfComp.Views
                 MessageDialog showDialog = new MessageDialog("Succes: wijzigingen weggeschreven");
                 showDialog.ShowAsync();
             }
-            catch
+            catch (Exception ex)
             {
-                MessageDialog showDialog = new MessageDialog("Fout: Selecteer een record");
+                MessageDialog showDialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 showDialog.ShowAsync();
             }
         }

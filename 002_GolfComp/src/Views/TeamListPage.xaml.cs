@@ -105,7 +105,7 @@ namespace GolfComp.Views
             try
             {
                 // With nothing selected, SelectedItem is null and reading Id throws. The catch
-                // below turns that, or any database error, into the "select a record" message.
+                // below turns that into the "select a record" message, and a database error into its own.
                 Dictionary<string, object> deleteTeam = new Dictionary<string, object>()
                 {
                     { "@Id", SelectedItem.Id }
@@ -115,9 +115,9 @@ namespace GolfComp.Views
                 team.Clear();
                 GetData();
             }
-            catch
+            catch (Exception ex)
             {
-                MessageDialog showDialog = new MessageDialog($"Fout: Selecteer een record");
+                MessageDialog showDialog = new MessageDialog(SelectedItem == null ? "Fout: Selecteer een record" : $"Fout: {ex.Message}");
                 // The dialog is not awaited. The handler returns while the dialog is still open.
                 _ = showDialog.ShowAsync();
             }
