@@ -170,7 +170,6 @@ namespace GolfComp.Views
         // followed by a reset of the data grid and the textboxes
         private void SaveNewRecord_Click(object sender, RoutedEventArgs e)
         {
-            var newCoach = new CoachModel();
             string query = "insert into Coach (Naam, Telefoon) values (@Naam, @Telefoon)";
 
             var validationResult = ValidateForm();

@@ -144,7 +144,6 @@ namespace GolfComp.Views
         
         private void SaveNewRecord_Click(object sender, RoutedEventArgs e)
         {
-            GolfclubModel validatedModel = new();
             string insertQuery = "insert into Golfclub (Naam) values (@Naam)";
             var form = ValidateForm();
             if (!form.Item1)

@@ -185,7 +185,6 @@ namespace GolfComp.Views
         //save the new record from the input form
         private void SaveNewRecord_Click(object sender, RoutedEventArgs e)
         {
-            KlasseModel Klasse = new KlasseModel();
             string strQuery = "insert into Klasse (Klasse_Naam, Klasse_Omschrijving) values (@Klasse_Naam, @Klasse_Omschrijving)";
 
             (Boolean success, KlasseModel Interact) = ValidateForm();
