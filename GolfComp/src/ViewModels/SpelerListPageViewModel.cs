@@ -58,15 +58,15 @@ namespace GolfComp.ViewModels
         public void GetGolfclubs()
         {
             string query = "select * from Golfclub ";
-            var spel = SqliteDataAccess.LoadData<GolfclubModel>(query, new Dictionary<string, object>());
-            spel.ForEach(x => this.golfclub.Add(x));
+            var golfclubRecords = SqliteDataAccess.LoadData<GolfclubModel>(query, new Dictionary<string, object>());
+            golfclubRecords.ForEach(x => this.golfclub.Add(x));
         }
 
         public void GetTeams()
         {
             string query = "select * from Team ";
-            var spel = SqliteDataAccess.LoadData<TeamModel>(query, new Dictionary<string, object>());
-            spel.ForEach(x => this.teams.Add(x));
+            var teamRecords = SqliteDataAccess.LoadData<TeamModel>(query, new Dictionary<string, object>());
+            teamRecords.ForEach(x => this.teams.Add(x));
         }
 
         #endregion

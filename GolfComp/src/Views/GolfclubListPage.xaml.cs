@@ -88,7 +88,7 @@ namespace GolfComp.Views
 
         private void UpdateRecord_Click(object sender, RoutedEventArgs e)
         {
-            string loadQuery2 = "update Golfclub set Naam = @Naam where Id = @Id";
+            string updateQuery = "update Golfclub set Naam = @Naam where Id = @Id";
             try
             {
                 // With no row selected SelectedItem is null, so reading Id throws and the catch
@@ -97,7 +97,7 @@ namespace GolfComp.Views
                     {{"@Id", SelectedItem.Id},{"@Naam", SelectedItem.Naam }};
 
                 // Saves the Naam as edited inline in the grid on the selected object.
-                SqliteDataAccess.SaveData(loadQuery2, param);
+                SqliteDataAccess.SaveData(updateQuery, param);
                 // GetData appends, so the list is cleared first to avoid showing every club twice.
                 golfclub.Clear();
                 GetData();

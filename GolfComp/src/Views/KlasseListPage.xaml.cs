@@ -164,12 +164,12 @@ namespace GolfComp.Views
         private (Boolean, KlasseModel) ValidateForm()
         {
             Boolean success = true;
-            KlasseModel Interact = new KlasseModel();
+            KlasseModel newKlasse = new KlasseModel();
 
             try
             {
-                Interact.Klasse_Naam = NaamTextBox.Text;
-                Interact.Klasse_Omschrijving = klasseTextBox.Text;
+                newKlasse.Klasse_Naam = NaamTextBox.Text;
+                newKlasse.Klasse_Omschrijving = klasseTextBox.Text;
 
 
             }
@@ -179,7 +179,7 @@ namespace GolfComp.Views
                 // rejected by the caller instead.
                 success = false;
             }
-            return (success, Interact);
+            return (success, newKlasse);
         }
 
         //save the new record from the input form
@@ -187,7 +187,7 @@ namespace GolfComp.Views
         {
             string strQuery = "insert into Klasse (Klasse_Naam, Klasse_Omschrijving) values (@Klasse_Naam, @Klasse_Omschrijving)";
 
-            (Boolean success, KlasseModel Interact) = ValidateForm();
+            (Boolean success, KlasseModel newKlasse) = ValidateForm();
 
             if (!success)
             {
@@ -206,8 +206,8 @@ namespace GolfComp.Views
                 // grid.
                 var data = new Dictionary<string, object>
                 {
-                    { "@Klasse_Naam", Interact.Klasse_Naam },
-                    { "@Klasse_Omschrijving", Interact.Klasse_Omschrijving },
+                    { "@Klasse_Naam", newKlasse.Klasse_Naam },
+                    { "@Klasse_Omschrijving", newKlasse.Klasse_Omschrijving },
                 };
 
                 SqliteDataAccess.SaveData(strQuery, data);

@@ -132,7 +132,7 @@ namespace GolfComp.Views
 
 
 
-            string insertdata = "update Team set KlasseId = @KlasseId, Speler1Id = @Speler1Id, Speler2Id = @Speler2Id, Speler3Id = @Speler3Id, Speler4Id = @Speler4Id, Speler5Id = @Speler5Id, Speler6Id = @Speler6Id, Naam = @Naam, CoachId = @CoachId, ClubId = @ClubId, PuntenVoor = @PuntenVoor, PuntenTegen = @PuntenTegen where Id = @Id";
+            string updatedata = "update Team set KlasseId = @KlasseId, Speler1Id = @Speler1Id, Speler2Id = @Speler2Id, Speler3Id = @Speler3Id, Speler4Id = @Speler4Id, Speler5Id = @Speler5Id, Speler6Id = @Speler6Id, Naam = @Naam, CoachId = @CoachId, ClubId = @ClubId, PuntenVoor = @PuntenVoor, PuntenTegen = @PuntenTegen where Id = @Id";
 
             try
             {
@@ -154,7 +154,7 @@ namespace GolfComp.Views
 
                 };
 
-                SqliteDataAccess.SaveData(insertdata, updateData);
+                SqliteDataAccess.SaveData(updatedata, updateData);
                 team.Clear();
                 GetData();
                 MessageDialog showDialog = new MessageDialog("Succes: wijzigingen weggeschreven");
@@ -216,7 +216,7 @@ namespace GolfComp.Views
 
         private void SaveNewRecord_Click(object sender, RoutedEventArgs e)
         {
-            string firequery1 = "insert into Team (KlasseId, Speler1Id, Speler2Id, Speler3Id, Speler4Id, Speler5Id, Speler6Id, Naam, CoachId, ClubId, PuntenVoor, PuntenTegen ) values (@KlasseId, @Speler1Id, @Speler2Id, @Speler3Id, @Speler4Id, @Speler5Id, @Speler6Id, @Naam, @CoachId, @ClubId, @PuntenVoor, @PuntenTegen)";
+            string insertdata = "insert into Team (KlasseId, Speler1Id, Speler2Id, Speler3Id, Speler4Id, Speler5Id, Speler6Id, Naam, CoachId, ClubId, PuntenVoor, PuntenTegen ) values (@KlasseId, @Speler1Id, @Speler2Id, @Speler3Id, @Speler4Id, @Speler5Id, @Speler6Id, @Naam, @CoachId, @ClubId, @PuntenVoor, @PuntenTegen)";
             (bool, TeamModel) validated = ValidateForm();
 
             // A missing dropdown choice is reported before an empty name. A name made only of
@@ -252,7 +252,7 @@ namespace GolfComp.Views
 
                 };
 
-                SqliteDataAccess.SaveData(firequery1, addTeam);
+                SqliteDataAccess.SaveData(insertdata, addTeam);
                 enableCommandBar = true;
                 this.newRecordStackPanel.Visibility = Visibility.Collapsed;
 
